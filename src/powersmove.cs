@@ -32,7 +32,7 @@ public class powersmove : MonoBehaviour {
 					this.transform.position = pos;
 				}
 				
-				this.transform.Translate(new Vector3(0,0, -1 * roadmove.currentSpeed * Time.deltaTime), Space.Self);
+				this.transform.Translate(new Vector3(0,0, -1 * roadmove.currentSpeed * Time.deltaTime), Space.World);
 			
 				// Passing the front limit returns the pickup to the pool without counting it and
 				// clears currentPowerInAction.
