@@ -66,7 +66,7 @@ public class controllerScript : MonoBehaviour
     public AudioClip levelCompleteSound;
     /// <summary>Seconds of running play that a power lasts.</summary>
     public float powerDuration = 5;
-    public float[] powerTimes = new float[4];
+    float[] powerTimes = new float[4];
 
     public virtual void Start()
     {

@@ -3,7 +3,6 @@
 // (Awake, Start, fixed steps with a box physics step, Update) over the objects of one scene.
 using System;
 using System.Collections.Generic;
-using System.Globalization;
 using System.Reflection;
 using System.Runtime.ExceptionServices;
 
@@ -30,7 +29,6 @@ namespace UnityEngine
         public static Vector3 operator *(Vector3 a, float f) => new Vector3(a.x * f, a.y * f, a.z * f);
         public static Vector3 operator *(float f, Vector3 a) => a * f;
         public static Vector3 operator /(Vector3 a, float f) => new Vector3(a.x / f, a.y / f, a.z / f);
-        public override string ToString() => string.Format(CultureInfo.InvariantCulture, "({0:0.##}, {1:0.##}, {2:0.##})", x, y, z);
     }
 
     public struct Vector4
@@ -236,12 +234,9 @@ namespace UnityEngine
         public Transform transform => go.transform;
         public override string name { get => go.name; set => go.name = value; }
         public Rigidbody rigidbody => go.rigidbody;
-        public Collider collider => go.collider;
-        public Renderer renderer => go.renderer;
         public AudioSource audio => go.GetComponent<AudioSource>();
         /// <summary>The old flag: its GameObject's active state.</summary>
         public bool active { get => go.active; set => go.active = value; }
-        public Component GetComponent(Type type) => go.GetComponent(type);
         public T GetComponent<T>() => go.GetComponent<T>();
 
         internal virtual Component CopyFor(GameObject owner)
@@ -314,11 +309,11 @@ namespace UnityEngine
         public float drag;
     }
 
-    /// <summary>A box of the given size about centre, along the world axes.</summary>
+    /// <summary>A box of the given size about its object's position, along the world axes.</summary>
     public class Collider : Component
     {
         public bool isTrigger;
-        public Vector3 size = new Vector3(1, 1, 1), center;
+        public Vector3 size = new Vector3(1, 1, 1);
     }
 
     public class Renderer : Component { public bool enabled = true; }
@@ -451,7 +446,7 @@ namespace UnityEngine
 
         static bool Overlap(Collider a, Collider b)
         {
-            Vector3 pa = a.transform.position + a.center, pb = b.transform.position + b.center;
+            Vector3 pa = a.transform.position, pb = b.transform.position;
             return Math.Abs(pa.x - pb.x) * 2 < a.size.x + b.size.x
                 && Math.Abs(pa.y - pb.y) * 2 < a.size.y + b.size.y
                 && Math.Abs(pa.z - pb.z) * 2 < a.size.z + b.size.z;
@@ -528,7 +523,7 @@ namespace UnityEngine
         {
             var contacts = overlaps.ConvertAll(p => new ContactPoint
             {
-                point = (p.a.transform.position + p.a.center + p.b.transform.position + p.b.center) / 2,
+                point = (p.a.transform.position + p.b.transform.position) / 2,
                 thisCollider = flip ? p.b : p.a,
                 otherCollider = flip ? p.a : p.b,
             });

@@ -315,7 +315,7 @@ public class JobTests
         Assert.Equal(100f, LevelDetails.Health);
         Assert.Equal("30 sec", GameObject.Find("LabelTime").GetComponent<UILabel>().text);
         Assert.Equal(0f, GameObject.Find("LevelBar").transform.localScale.y);
-        Assert.Equal(new Vector3(0, 54.43592f, -126.8261f).ToString(), CarPosition(s).ToString());
+        Assert.Equal((0, 54.43592f, -126.8261f), (CarPosition(s).x, CarPosition(s).y, CarPosition(s).z));
         Assert.All(s.road.CoinsArray, c => Assert.Equal("coin_available", c.name));
         Assert.Equal(100f, s.road.rdMaterial.mainTextureScale.x);
         Assert.Equal(354f, s.directionalLight.transform.eulerAngles.y, 2);
@@ -384,7 +384,8 @@ public class JobTests
         Assert.InRange(s.camera.transform.position.x, -1.3f, 1.3f);
         s.camera.SendMessage("MoveBackk");
         Game.Frames(161);
-        Assert.Equal(new Vector3(-0.3906803f, 74.21014f, -150.7445f).ToString(), s.camera.transform.localPosition.ToString());
+        var at = s.camera.transform.localPosition;
+        Assert.Equal((-0.3906803f, 74.21014f, -150.7445f), (at.x, at.y, at.z));
     }
 
     [Fact]
