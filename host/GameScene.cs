@@ -10,7 +10,6 @@ public class GameScene
     public roadmove road;
     public GameObject car, camera;
     public controllerScript controller;
-    public GameObject[] barriers = new GameObject[2];
     public Light directionalLight;
 
     static GameObject Make(string name, Vector3 position, GameObject parent = null)
@@ -21,12 +20,11 @@ public class GameScene
         return g;
     }
 
-    static Collider Box(GameObject g, Vector3 size, bool trigger = false)
+    static void Box(GameObject g, Vector3 size, bool trigger = false)
     {
         var c = g.AddComponent<Collider>();
         c.size = size;
         c.isTrigger = trigger;
-        return c;
     }
 
     static T Button<T>(string name, GameObject parent = null) where T : Component, new()
@@ -56,8 +54,8 @@ public class GameScene
         var s = new GameScene();
 
         s.car = Make("Final_CAR", new Vector3(0, 54.43592f, -126.8261f));
-        var body = s.car.AddComponent<Rigidbody>();
-        body.drag = 3;
+        // With drag 3 a jump (48 up) tops out near 66 and lands in about 5 s.
+        s.car.AddComponent<Rigidbody>().drag = 3;
         s.car.AddComponent<carLaneChange>().car = s.car;
         var view = Make("CarBody", Vector3.zero, s.car);
         view.AddComponent<Renderer>();
@@ -81,11 +79,12 @@ public class GameScene
 
         var spark = GameObject.Prefab("spark");
         var explosion = GameObject.Prefab("explosion");
-        for (var i = 0; i < 2; i++)
+        // The barriers' inner faces stand 2.5 outside ±17.8, the car's half width.
+        foreach (var x in new[] { -21f, 21f })
         {
-            s.barriers[i] = Make(i == 0 ? "BarrierLeft" : "BarrierRight", new Vector3(i == 0 ? -21 : 21, 55, 0));
-            Box(s.barriers[i], new Vector3(2, 10, 2000));
-            s.barriers[i].AddComponent<sparking>().spark = spark;
+            var barrier = Make(x < 0 ? "BarrierLeft" : "BarrierRight", new Vector3(x, 55, 0));
+            Box(barrier, new Vector3(2, 10, 2000));
+            barrier.AddComponent<sparking>().spark = spark;
         }
 
         var hud = Make("UI Root", Vector3.zero);
