@@ -9,7 +9,6 @@ public class GameScene
 {
     public roadmove road;
     public GameObject car, camera;
-    public controllerScript controller;
     public Light directionalLight;
 
     static GameObject Make(string name, Vector3 position, GameObject parent = null)
@@ -195,7 +194,7 @@ public class GameScene
         Button<destroypower>("Destroy").DestroyEffect = destroy;
 
         var controller = Make("Controller", Vector3.zero);
-        var c = s.controller = controller.AddComponent<controllerScript>();
+        var c = controller.AddComponent<controllerScript>();
         controller.AddComponent<AudioSource>();
         c.gameOverPanel = Effect("GameOverPanel");
         c.scoresPanel = Effect("ScoresPanel");
