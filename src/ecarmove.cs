@@ -127,10 +127,12 @@ public class ecarmove : MonoBehaviour {
 		}
 		
 	
-			// Every active car takes one off TotalCarsCount and recycles itself. The flag clears
+			// Every active car takes one off TotalCarsCount and recycles itself; a car recycled
+			// above in this same step has taken its one off already. The flag clears
 			// once the count drops below 1, so all cars go in the same wave.
 			if(controllerScript.destroyAllCars == true){
-				roadmove.TotalCarsCount--;
+				if(this.gameObject.active)
+					roadmove.TotalCarsCount--;
 				if(roadmove.TotalCarsCount < 1){
 					controllerScript.destroyAllCars = false;
 					roadmove.TotalCarsPassMountains = 0;										//Passed the timed cars in the wall, Score will not be updated

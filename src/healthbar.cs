@@ -24,10 +24,10 @@ public class healthbar : MonoBehaviour
             if (((TweenColor)gameObject.GetComponent(typeof(TweenColor))).enabled && !(transform.localScale.y < 0.3f))
             {
                 ((TweenColor)gameObject.GetComponent(typeof(TweenColor))).color = new Color(
-                    (float)221,
-                    (float)251,
-                    (float)251,
-                    (float)255
+                    (float)221 / 255,
+                    (float)251 / 255,
+                    (float)251 / 255,
+                    (float)255 / 255
                 );
                 ((TweenColor)gameObject.GetComponent(typeof(TweenColor))).enabled = false;
                 audio.Stop();

@@ -473,11 +473,12 @@ public class roadmove : MonoBehaviour {
             }
             else
             {
-                // Leaving fly mode clears doneFly and hides fpfr, so the next fly power launches
-                // again.
+                // Leaving fly mode clears doneFly and flyTopReached and hides fpfr, so the next fly
+                // power launches and rises again.
                 if (doneFly)
                 {
                     doneFly = false;
+                    flyTopReached = false;
                     fpfr.active = false;
                 }
             }
@@ -1715,9 +1716,10 @@ public class roadmove : MonoBehaviour {
     /// <summary>
     /// Takes the first free car of the given type from its pool of three. It marks the car used,
     /// resets the car's rotation and motion, places it, and counts it in both totals. prevPatch
-    /// records the patch that spawned it.
+    /// records the patch that spawned it. A full pool hands the car to the next loaded type
+    /// (after the last, type 1), at most four times.
     /// </summary>
-    public virtual void RePossitionCar(int type, Vector3 pos)
+    public virtual void RePossitionCar(int type, Vector3 pos, int triedTypes = 0)
     {
         if (type == 1)
         {
@@ -1750,8 +1752,8 @@ public class roadmove : MonoBehaviour {
                     prevPatch = totalPatchesCover;
                     break;
                 }
-                if (i == 3)
-                    RePossitionCar(2, pos);
+                if (i == 2 && triedTypes < 4)
+                    RePossitionCar(2, pos, triedTypes + 1);
             }
         }
         else if (type == 2)
@@ -1783,8 +1785,8 @@ public class roadmove : MonoBehaviour {
                     prevPatch = totalPatchesCover;
                     break;
                 }
-                if (i == 3)
-                    RePossitionCar(3, pos);
+                if (i == 2 && triedTypes < 4)
+                    RePossitionCar(Cars3Array != null ? 3 : 1, pos, triedTypes + 1);
             }
         }
         else if (type == 3)
@@ -1817,8 +1819,8 @@ public class roadmove : MonoBehaviour {
                     prevPatch = totalPatchesCover;
                     break;
                 }
-                if (i == 3)
-                    RePossitionCar(4, pos);
+                if (i == 2 && triedTypes < 4)
+                    RePossitionCar(Cars4Array != null ? 4 : 1, pos, triedTypes + 1);
             }
         }
         else if (type == 4)
@@ -1851,8 +1853,8 @@ public class roadmove : MonoBehaviour {
                     prevPatch = totalPatchesCover;
                     break;
                 }
-                if (i == 3)
-                    RePossitionCar(5, pos);
+                if (i == 2 && triedTypes < 4)
+                    RePossitionCar(Cars5Array != null ? 5 : 1, pos, triedTypes + 1);
             }
         }
         else if (type == 5)
@@ -1885,8 +1887,8 @@ public class roadmove : MonoBehaviour {
                     prevPatch = totalPatchesCover;
                     break;
                 }
-                if (i == 3)
-                    RePossitionCar(1, pos);
+                if (i == 2 && triedTypes < 4)
+                    RePossitionCar(1, pos, triedTypes + 1);
             }
         }
     }

@@ -97,6 +97,18 @@ public class JobTests
         Game.Frames(10);
         Assert.True(placed[0].transform.position.z < z);
 
+        // A full pool hands the car to the next loaded type; with every loaded pool full, none is placed.
+        s = Game.Running(3);
+        var spot = new Vector3(0, roadmove.spawnPositiony, 500);
+        foreach (var c in s.road.Cars1Array)
+            c.tag = "car1_unavailable";
+        s.road.RePossitionCar(1, spot);
+        Assert.Equal(spot, Array.Find(s.road.Cars2Array, c => c.active).transform.position);
+        foreach (var c in s.road.Cars2Array)
+            c.tag = "car2_unavailable";
+        s.road.RePossitionCar(2, spot);
+        Assert.Equal(1, roadmove.TotalCarsCount);
+
         s = Game.Running(2);
         Game.Frames(180);
         var car = Game.PlaceCar(s, 0, CarPosition(s).z + 9.4f);
