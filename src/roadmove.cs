@@ -351,17 +351,14 @@ public class roadmove : MonoBehaviour {
             // counter reaches 100 and resets to 0.
             if (hitCounto > 0)
             {
-                temp = ourcar.transform.rotation.z / 2;
                 Quaternion temp1 = ourcar.transform.rotation;
-                temp1.z = temp;
+                temp1.z = ourcar.transform.rotation.z / 2;
                 ourcar.transform.rotation = temp1;
-                temp = ourcar.transform.rotation.x / 2;
                 temp1 = ourcar.transform.rotation;
-                temp1.x = temp;
+                temp1.x = ourcar.transform.rotation.x / 2;
                 ourcar.transform.rotation = temp1;
-                temp = ourcar.transform.rotation.y / 2;
                 temp1 = ourcar.transform.rotation;
-                temp1.y = temp;
+                temp1.y = ourcar.transform.rotation.y / 2;
                 ourcar.transform.rotation = temp1;
                 hitCounto++;
                 if (hitCounto == 100)
@@ -412,9 +409,8 @@ public class roadmove : MonoBehaviour {
             BackPatch7.transform.Translate(0, 0, -1 * currentSpeed * Time.deltaTime);
             // The player's z is pinned every frame, so physics pushes cannot drift the car along
             // the road.
-            temp = -126.8261f;
             pos = ourcar.transform.position;
-            pos.z = temp;
+            pos.z = -126.8261f;
             ourcar.transform.position = pos;
             if (carLaneChange.carJumpInProgress)
             {
@@ -439,16 +435,14 @@ public class roadmove : MonoBehaviour {
                 {
                     if (firstFly)
                     {
-                        float temp2 = 120;
                         Vector3 tempVel = ourcar.rigidbody.velocity;
-                        tempVel.y = temp2;
+                        tempVel.y = 120;
                         ourcar.rigidbody.velocity = tempVel;
                     }
                     else
                     {
-                        float temp2 = 140;
                         Vector3 tempVel = ourcar.rigidbody.velocity;
-                        tempVel.y = temp2;
+                        tempVel.y = 140;
                         ourcar.rigidbody.velocity = tempVel;
                     }
                     fpfr.active = true;
@@ -464,10 +458,8 @@ public class roadmove : MonoBehaviour {
                 if (flyTopReached)
                 {
                     waveCont++;
-                    float yyy;
-                    yyy = 65.8f + (0.3f * Mathf.Sin(waveCont / 10.0f));
                     Vector3 temp2 = ourcar.transform.position;
-                    temp2.y = yyy;
+                    temp2.y = 65.8f + (0.3f * Mathf.Sin(waveCont / 10.0f));
                     ourcar.transform.position = temp2;
                 }
             }
@@ -488,15 +480,12 @@ public class roadmove : MonoBehaviour {
             // long.
             if (RoadPatch1.transform.position.z < maxPos)							// Recreating Patches
             {
-                float yyy = 0;
-                yyy = RoadPatch7.transform.position.z + e2eDist;
                 Vector3 zzz = RoadPatch1.transform.position;
-                zzz.z = yyy;
+                zzz.z = RoadPatch7.transform.position.z + e2eDist;
                 RoadPatch1.transform.position = zzz;
 
-                yyy = BackPatch7.transform.position.z + e2eDist;
                 zzz = BackPatch1.transform.position;
-                zzz.z = yyy;
+                zzz.z = BackPatch7.transform.position.z + e2eDist;
                 BackPatch1.transform.position = zzz;
 
                 // A pending finish line goes on the patch just recycled, which is now the farthest
@@ -513,14 +502,12 @@ public class roadmove : MonoBehaviour {
             }
             else if (RoadPatch2.transform.position.z < maxPos)
             {
-                temp = RoadPatch1.transform.position.z + e2eDist;
                 Vector3 temp1 = RoadPatch2.transform.position;
-                temp1.z = temp;
+                temp1.z = RoadPatch1.transform.position.z + e2eDist;
                 RoadPatch2.transform.position = temp1;
 
-                temp = BackPatch1.transform.position.z + e2eDist;
                 temp1 = BackPatch2.transform.position;
-                temp1.z = temp;
+                temp1.z = BackPatch1.transform.position.z + e2eDist;
                 BackPatch2.transform.position = temp1;
                 if (showFinishingLines == true)
                 {
@@ -533,14 +520,12 @@ public class roadmove : MonoBehaviour {
             }
             else if (RoadPatch3.transform.position.z < maxPos)
             {
-                temp = RoadPatch2.transform.position.z + e2eDist;
                 Vector3 temp1 = RoadPatch3.transform.position;
-                temp1.z = temp;
+                temp1.z = RoadPatch2.transform.position.z + e2eDist;
                 RoadPatch3.transform.position = temp1;
 
-                temp = BackPatch2.transform.position.z + e2eDist;
                 temp1 = BackPatch3.transform.position;
-                temp1.z = temp;
+                temp1.z = BackPatch2.transform.position.z + e2eDist;
                 BackPatch3.transform.position = temp1;
                 if (showFinishingLines == true)
                 {
@@ -553,14 +538,12 @@ public class roadmove : MonoBehaviour {
             }
             else if (RoadPatch4.transform.position.z < maxPos)
             {
-                temp = RoadPatch3.transform.position.z + e2eDist;
                 Vector3 temp1 = RoadPatch4.transform.position;
-                temp1.z = temp;
+                temp1.z = RoadPatch3.transform.position.z + e2eDist;
                 RoadPatch4.transform.position = temp1;
 
-                temp = BackPatch3.transform.position.z + e2eDist;
                 temp1 = BackPatch4.transform.position;
-                temp1.z = temp;
+                temp1.z = BackPatch3.transform.position.z + e2eDist;
                 BackPatch4.transform.position = temp1;
                 if (showFinishingLines == true)
                 {
@@ -573,14 +556,12 @@ public class roadmove : MonoBehaviour {
             }
             else if (RoadPatch5.transform.position.z < maxPos)
             {
-                temp = RoadPatch4.transform.position.z + e2eDist;
                 Vector3 temp1 = RoadPatch5.transform.position;
-                temp1.z = temp;
+                temp1.z = RoadPatch4.transform.position.z + e2eDist;
                 RoadPatch5.transform.position = temp1;
 
-                temp = BackPatch4.transform.position.z + e2eDist;
                 temp1 = BackPatch5.transform.position;
-                temp1.z = temp;
+                temp1.z = BackPatch4.transform.position.z + e2eDist;
                 BackPatch5.transform.position = temp1;
                 if (showFinishingLines == true)
                 {
@@ -593,14 +574,12 @@ public class roadmove : MonoBehaviour {
             }
             else if (RoadPatch6.transform.position.z < maxPos)
             {
-                temp = RoadPatch5.transform.position.z + e2eDist;
                 Vector3 temp1 = RoadPatch6.transform.position;
-                temp1.z = temp;
+                temp1.z = RoadPatch5.transform.position.z + e2eDist;
                 RoadPatch6.transform.position = temp1;
 
-                temp = BackPatch5.transform.position.z + e2eDist;
                 temp1 = BackPatch6.transform.position;
-                temp1.z = temp;
+                temp1.z = BackPatch5.transform.position.z + e2eDist;
                 BackPatch6.transform.position = temp1;
                 if (showFinishingLines == true)
                 {
@@ -613,14 +592,12 @@ public class roadmove : MonoBehaviour {
             }
             else if (RoadPatch7.transform.position.z < maxPos)
             {
-                temp = RoadPatch6.transform.position.z + e2eDist;
                 Vector3 temp1 = RoadPatch7.transform.position;
-                temp1.z = temp;
+                temp1.z = RoadPatch6.transform.position.z + e2eDist;
                 RoadPatch7.transform.position = temp1;
 
-                temp = BackPatch6.transform.position.z + e2eDist;
                 temp1 = BackPatch7.transform.position;
-                temp1.z = temp;
+                temp1.z = BackPatch6.transform.position.z + e2eDist;
                 BackPatch7.transform.position = temp1;
                 if (showFinishingLines == true)
                 {
@@ -686,18 +663,14 @@ public class roadmove : MonoBehaviour {
         if (controllerScript.repositionCoinsAndCar)
         {
             controllerScript.repositionCoinsAndCar = false;
-            float temp;
-            temp = 0;
             Vector3 temp1 = ourcar.transform.position;
-            temp1.x = temp;
+            temp1.x = 0;
             ourcar.transform.position = temp1;
-            temp = 54.43592f;
             temp1 = ourcar.transform.position;
-            temp1.y = temp;
+            temp1.y = 54.43592f;
             ourcar.transform.position = temp1;
-            temp = -126.8261f;
             temp1 = ourcar.transform.position;
-            temp1.z = temp;
+            temp1.z = -126.8261f;
             ourcar.transform.position = temp1;
             // The bound of 14 must match the number of coins the loaders create.
             for (var i = 0; i < 14; i++)
@@ -706,37 +679,32 @@ public class roadmove : MonoBehaviour {
                 CoinsArray[i].transform.position = new Vector3(spawnPositionxL, spawnPositiony + 3 + 200, spawnPositionz);
             }
             powerDestryerRef.name = "power_available";
-            temp = powerDestryerRef.transform.position.y - 20;
             temp1 = powerDestryerRef.transform.position;
-            temp1.y = temp;
+            temp1.y = powerDestryerRef.transform.position.y - 20;
             powerDestryerRef.transform.position = temp1;
             powerDestryerRef.SetActive(false);
 
             powerFlyRef.name = "power_available";
-            temp = powerFlyRef.transform.position.y - 20;
             temp1 = powerFlyRef.transform.position;
-            temp1.y = temp;
+            temp1.y = powerFlyRef.transform.position.y - 20;
             powerFlyRef.transform.position = temp1;
             powerFlyRef.SetActive(false);
 
             powerInvisibleRef.name = "power_available";
-            temp = powerInvisibleRef.transform.position.y - 20;
             temp1 = powerInvisibleRef.transform.position;
-            temp1.y = temp;
+            temp1.y = powerInvisibleRef.transform.position.y - 20;
             powerInvisibleRef.transform.position = temp1;
             powerInvisibleRef.SetActive(false);
 
             powerNOSRef.name = "power_available";
-            temp = powerNOSRef.transform.position.y - 20;
             temp1 = powerNOSRef.transform.position;
-            temp1.y = temp;
+            temp1.y = powerNOSRef.transform.position.y - 20;
             powerNOSRef.transform.position = temp1;
             powerNOSRef.SetActive(false);
 
             powerShieldRef.name = "power_available";
-            temp = powerShieldRef.transform.position.y - 20;
             temp1 = powerShieldRef.transform.position;
-            temp1.y = temp;
+            temp1.y = powerShieldRef.transform.position.y - 20;
             powerShieldRef.transform.position = temp1;
             powerShieldRef.SetActive(false);
         }
@@ -1369,31 +1337,25 @@ public class roadmove : MonoBehaviour {
                     if (CoinsArray[i].name == "coin_available")
                     {
                         CoinsArray[i].name = "coin_unavailable";
-                        float spotx = spotX;
                         Vector3 tempPos = CoinsArray[i].transform.position;
-                        tempPos.x = spotx;
+                        tempPos.x = spotX;
                         CoinsArray[i].transform.position = tempPos;
-                        spotx = spawnPositiony + 2;
                         tempPos = CoinsArray[i].transform.position;
-                        tempPos.y = spotx;
+                        tempPos.y = spawnPositiony + 2;
                         CoinsArray[i].transform.position = tempPos;
-                        spotx = thisPositions + 12 * j;
                         tempPos = CoinsArray[i].transform.position;
-                        tempPos.z = spotx;
+                        tempPos.z = thisPositions + 12 * j;
                         CoinsArray[i].transform.position = tempPos;
                         // The quaternion components are zeroed as given, so the coin rotation
                         // always starts from the same value.
-                        spotx = 0;
                         Quaternion tempRot = CoinsArray[i].transform.rotation;
-                        tempRot.x = spotx;
+                        tempRot.x = 0;
                         CoinsArray[i].transform.rotation = tempRot;
-                        spotx = 0;
                         tempRot = CoinsArray[i].transform.rotation;
-                        tempRot.y = spotx;
+                        tempRot.y = 0;
                         CoinsArray[i].transform.rotation = tempRot;
-                        spotx = 0;
                         tempRot = CoinsArray[i].transform.rotation;
-                        tempRot.z = spotx;
+                        tempRot.z = 0;
                         CoinsArray[i].transform.rotation = tempRot;
                         break;
                     }
@@ -1409,85 +1371,70 @@ public class roadmove : MonoBehaviour {
     {
         rot = Quaternion.identity;
         powerDestryerRef = (GameObject)Instantiate(powerDestryer, new Vector3(spawnPositionxR, spawnPositiony + 3 - 10, spawnPositionz + 0), rot);
-        int tempp = 0;
         Vector3 tempee = powerDestryerRef.transform.eulerAngles;
-        tempee.x = tempp;
+        tempee.x = 0;
         powerDestryerRef.transform.eulerAngles = tempee;
-        tempp = 180;
         tempee = powerDestryerRef.transform.eulerAngles;
-        tempee.y = tempp;
+        tempee.y = 180;
         powerDestryerRef.transform.eulerAngles = tempee;
-        tempp = 270;
         tempee = powerDestryerRef.transform.eulerAngles;
-        tempee.z = tempp;
+        tempee.z = 270;
         powerDestryerRef.transform.eulerAngles = tempee;
         powerDestryerRef.name = "power_available";
         powerDestryerRef.SetActive(false);
         controllerScript.loaddinggCount++;
         yield return null;
         powerFlyRef = (GameObject)Instantiate(powerFly, new Vector3(spawnPositionxR, spawnPositiony + 3 - 10, spawnPositionz + 2), rot);
-        tempp = 0;
         tempee = powerFlyRef.transform.eulerAngles;
-        tempee.x = tempp;
+        tempee.x = 0;
         powerFlyRef.transform.eulerAngles = tempee;
-        tempp = 180;
         tempee = powerFlyRef.transform.eulerAngles;
-        tempee.y = tempp;
+        tempee.y = 180;
         powerFlyRef.transform.eulerAngles = tempee;
-        tempp = 270;
         tempee = powerFlyRef.transform.eulerAngles;
-        tempee.z = tempp;
+        tempee.z = 270;
         powerFlyRef.transform.eulerAngles = tempee;
         powerFlyRef.name = "power_available";
         powerFlyRef.SetActive(false);
         controllerScript.loaddinggCount++;
         yield return null;
         powerInvisibleRef = (GameObject)Instantiate(powerInvisible, new Vector3(spawnPositionxR, spawnPositiony + 3 - 10, spawnPositionz + 4), rot);
-        tempp = 0;
         tempee = powerInvisibleRef.transform.eulerAngles;
-        tempee.x = tempp;
+        tempee.x = 0;
         powerInvisibleRef.transform.eulerAngles = tempee;
-        tempp = 180;
         tempee = powerInvisibleRef.transform.eulerAngles;
-        tempee.y = tempp;
+        tempee.y = 180;
         powerInvisibleRef.transform.eulerAngles = tempee;
-        tempp = 270;
         tempee = powerInvisibleRef.transform.eulerAngles;
-        tempee.z = tempp;
+        tempee.z = 270;
         powerInvisibleRef.transform.eulerAngles = tempee;
         powerInvisibleRef.name = "power_available";
         powerInvisibleRef.SetActive(false);
         controllerScript.loaddinggCount++;
         yield return null;
         powerNOSRef = (GameObject)Instantiate(powerNOS, new Vector3(spawnPositionxR, spawnPositiony + 3 - 10, spawnPositionz + 6), rot);
-        tempp = 0;
         tempee = powerNOSRef.transform.eulerAngles;
-        tempee.x = tempp;
+        tempee.x = 0;
         powerNOSRef.transform.eulerAngles = tempee;
-        tempp = 180;
         tempee = powerNOSRef.transform.eulerAngles;
-        tempee.y = tempp;
+        tempee.y = 180;
         powerNOSRef.transform.eulerAngles = tempee;
-        tempp = 270;
         tempee = powerNOSRef.transform.eulerAngles;
-        tempee.z = tempp;
+        tempee.z = 270;
         powerNOSRef.transform.eulerAngles = tempee;
         powerNOSRef.name = "power_available";
         powerNOSRef.SetActive(false);
         controllerScript.loaddinggCount++;
         yield return null;
         powerShieldRef = (GameObject)Instantiate(powerShield, new Vector3(spawnPositionxR, spawnPositiony + 3 - 10, spawnPositionz + 8), rot);
-        tempp = 0;
         tempee = powerShieldRef.transform.eulerAngles;
-        tempee.x = tempp;
+        tempee.x = 0;
         powerShieldRef.transform.eulerAngles = tempee;
-        tempp = 180;
         tempee = powerShieldRef.transform.eulerAngles;
-        tempee.y = tempp;
+        tempee.y = 180;
         powerShieldRef.transform.eulerAngles = tempee;
-        tempp = 270;
         tempee = powerShieldRef.transform.eulerAngles;
-        tempee.z = tempp;
+        tempee.z = 270;
         powerShieldRef.transform.eulerAngles = tempee;
         powerShieldRef.name = "power_available";
         powerShieldRef.SetActive(false);
@@ -1507,18 +1454,14 @@ public class roadmove : MonoBehaviour {
             currentPowerInAction = 1;
             powerDestryerRef.SetActive(true);
             powerDestryerRef.name = "power_unavailable";
-            float temp;
-            temp = spotX;
             Vector3 temp1 = powerDestryerRef.transform.position;
-            temp1.x = temp;
+            temp1.x = spotX;
             powerDestryerRef.transform.position = temp1;
-            temp = spawnPositiony + 2.3f;
             temp1 = powerDestryerRef.transform.position;
-            temp1.y = temp;
+            temp1.y = spawnPositiony + 2.3f;
             powerDestryerRef.transform.position = temp1;
-            temp = spotZ;
             temp1 = powerDestryerRef.transform.position;
-            temp1.z = temp;
+            temp1.z = spotZ;
             powerDestryerRef.transform.position = temp1;
             LevelDetails.destryerPowerGifts--;
         }
@@ -1527,18 +1470,14 @@ public class roadmove : MonoBehaviour {
             currentPowerInAction = 2;
             powerFlyRef.SetActive(true);
             powerFlyRef.name = "power_unavailable";
-            float temp;
-            temp = spotX;
             Vector3 temp1 = powerFlyRef.transform.position;
-            temp1.x = temp;
+            temp1.x = spotX;
             powerFlyRef.transform.position = temp1;
-            temp = spawnPositiony + 2.3f;
             temp1 = powerFlyRef.transform.position;
-            temp1.y = temp;
+            temp1.y = spawnPositiony + 2.3f;
             powerFlyRef.transform.position = temp1;
-            temp = spotZ;
             temp1 = powerFlyRef.transform.position;
-            temp1.z = temp;
+            temp1.z = spotZ;
             powerFlyRef.transform.position = temp1;
             LevelDetails.flyPowerGifts--;
         }
@@ -1547,18 +1486,14 @@ public class roadmove : MonoBehaviour {
             currentPowerInAction = 3;
             powerInvisibleRef.SetActive(true);
             powerInvisibleRef.name = "power_unavailable";
-            float temp;
-            temp = spotX;
             Vector3 temp1 = powerInvisibleRef.transform.position;
-            temp1.x = temp;
+            temp1.x = spotX;
             powerInvisibleRef.transform.position = temp1;
-            temp = spawnPositiony + 2.3f;
             temp1 = powerInvisibleRef.transform.position;
-            temp1.y = temp;
+            temp1.y = spawnPositiony + 2.3f;
             powerInvisibleRef.transform.position = temp1;
-            temp = spotZ;
             temp1 = powerInvisibleRef.transform.position;
-            temp1.z = temp;
+            temp1.z = spotZ;
             powerInvisibleRef.transform.position = temp1;
             LevelDetails.invisiblePowerGifts--;
         }
@@ -1567,18 +1502,14 @@ public class roadmove : MonoBehaviour {
             currentPowerInAction = 4;
             powerNOSRef.SetActive(true);
             powerNOSRef.name = "power_unavailable";
-            float temp;
-            temp = spotX;
             Vector3 temp1 = powerNOSRef.transform.position;
-            temp1.x = temp;
+            temp1.x = spotX;
             powerNOSRef.transform.position = temp1;
-            temp = spawnPositiony + 2.3f;
             temp1 = powerNOSRef.transform.position;
-            temp1.y = temp;
+            temp1.y = spawnPositiony + 2.3f;
             powerNOSRef.transform.position = temp1;
-            temp = spotZ;
             temp1 = powerNOSRef.transform.position;
-            temp1.z = temp;
+            temp1.z = spotZ;
             powerNOSRef.transform.position = temp1;
             LevelDetails.nosPowerGifts--;
         }
@@ -1587,18 +1518,14 @@ public class roadmove : MonoBehaviour {
             currentPowerInAction = 5;
             powerShieldRef.SetActive(true);
             powerShieldRef.name = "power_unavailable";
-            float temp;
-            temp = spotX;
             Vector3 temp1 = powerShieldRef.transform.position;
-            temp1.x = temp;
+            temp1.x = spotX;
             powerShieldRef.transform.position = temp1;
-            temp = spawnPositiony + 2.3f;
             temp1 = powerShieldRef.transform.position;
-            temp1.y = temp;
+            temp1.y = spawnPositiony + 2.3f;
             powerShieldRef.transform.position = temp1;
-            temp = spotZ;
             temp1 = powerShieldRef.transform.position;
-            temp1.z = temp;
+            temp1.z = spotZ;
             powerShieldRef.transform.position = temp1;
             LevelDetails.shieldPowerGifts--;
         }
@@ -1729,17 +1656,14 @@ public class roadmove : MonoBehaviour {
                 {
                     Cars1Array[i].SetActive(true);
                     Cars1Array[i].tag = "car1_unavailable";
-                    temp = 0;
                     Quaternion temp1 = Cars1Array[i].transform.rotation;
-                    temp1.x = temp;
+                    temp1.x = 0;
                     Cars1Array[i].transform.rotation = temp1;
-                    temp = 0;
                     temp1 = Cars1Array[i].transform.rotation;
-                    temp1.y = temp;
+                    temp1.y = 0;
                     Cars1Array[i].transform.rotation = temp1;
-                    temp = 0;
                     temp1 = Cars1Array[i].transform.rotation;
-                    temp1.z = temp;
+                    temp1.z = 0;
                     Cars1Array[i].transform.rotation = temp1;
 
                     // Velocities are cleared so a reused car does not carry its old motion into
@@ -1764,17 +1688,14 @@ public class roadmove : MonoBehaviour {
                 {
                     Cars2Array[i].SetActive(true);
                     Cars2Array[i].tag = "car2_unavailable";
-                    temp = 0;
                     Quaternion temp1 = Cars2Array[i].transform.rotation;
-                    temp1.x = temp;
+                    temp1.x = 0;
                     Cars2Array[i].transform.rotation = temp1;
-                    temp = 0;
                     temp1 = Cars2Array[i].transform.rotation;
-                    temp1.y = temp;
+                    temp1.y = 0;
                     Cars2Array[i].transform.rotation = temp1;
-                    temp = 0;
                     temp1 = Cars2Array[i].transform.rotation;
-                    temp1.z = temp;
+                    temp1.z = 0;
                     Cars2Array[i].transform.rotation = temp1;
 
                     Cars2Array[i].transform.position = pos;
@@ -1798,17 +1719,14 @@ public class roadmove : MonoBehaviour {
                     Cars3Array[i].SetActive(true);
                     Cars3Array[i].tag = "car3_unavailable";
 
-                    temp = 0;
                     Quaternion temp1 = Cars3Array[i].transform.rotation;
-                    temp1.x = temp;
+                    temp1.x = 0;
                     Cars3Array[i].transform.rotation = temp1;
-                    temp = 0;
                     temp1 = Cars3Array[i].transform.rotation;
-                    temp1.y = temp;
+                    temp1.y = 0;
                     Cars3Array[i].transform.rotation = temp1;
-                    temp = 0;
                     temp1 = Cars3Array[i].transform.rotation;
-                    temp1.z = temp;
+                    temp1.z = 0;
                     Cars3Array[i].transform.rotation = temp1;
 
                     Cars3Array[i].transform.position = pos;
@@ -1832,17 +1750,14 @@ public class roadmove : MonoBehaviour {
                     Cars4Array[i].SetActive(true);
                     Cars4Array[i].tag = "car4_unavailable";
 
-                    temp = 0;
                     Quaternion temp1 = Cars4Array[i].transform.rotation;
-                    temp1.x = temp;
+                    temp1.x = 0;
                     Cars4Array[i].transform.rotation = temp1;
-                    temp = 0;
                     temp1 = Cars4Array[i].transform.rotation;
-                    temp1.y = temp;
+                    temp1.y = 0;
                     Cars4Array[i].transform.rotation = temp1;
-                    temp = 0;
                     temp1 = Cars4Array[i].transform.rotation;
-                    temp1.z = temp;
+                    temp1.z = 0;
                     Cars4Array[i].transform.rotation = temp1;
 
                     Cars4Array[i].transform.position = pos;
@@ -1866,17 +1781,14 @@ public class roadmove : MonoBehaviour {
                     Cars5Array[i].SetActive(true);
                     Cars5Array[i].tag = "car5_unavailable";
 
-                    temp = 0;
                     Quaternion temp1 = Cars5Array[i].transform.rotation;
-                    temp1.x = temp;
+                    temp1.x = 0;
                     Cars5Array[i].transform.rotation = temp1;
-                    temp = 0;
                     temp1 = Cars5Array[i].transform.rotation;
-                    temp1.y = temp;
+                    temp1.y = 0;
                     Cars5Array[i].transform.rotation = temp1;
-                    temp = 0;
                     temp1 = Cars5Array[i].transform.rotation;
-                    temp1.z = temp;
+                    temp1.z = 0;
                     Cars5Array[i].transform.rotation = temp1;
 
                     Cars5Array[i].transform.position = pos;
@@ -2039,17 +1951,14 @@ public class roadmove : MonoBehaviour {
                 // Power-ups sit 7 below spawnPositiony (+3 - 10) and inactive. They are spaced 2
                 // apart in z (0, 2, 4, 6, 8), one of each kind.
                 powerDestryerRef = (GameObject)Instantiate(powerDestryer, new Vector3(spawnPositionxR, spawnPositiony + 3 - 10, spawnPositionz + 0), rot);
-                temp = 0;
                 Vector3 temp1 = powerDestryerRef.transform.eulerAngles;
-                temp1.x = temp;
+                temp1.x = 0;
                 powerDestryerRef.transform.eulerAngles = temp1;
-                temp = 180;
                 temp1 = powerDestryerRef.transform.eulerAngles;
-                temp1.y = temp;
+                temp1.y = 180;
                 powerDestryerRef.transform.eulerAngles = temp1;
-                temp = 270;
                 temp1 = powerDestryerRef.transform.eulerAngles;
-                temp1.z = temp;
+                temp1.z = 270;
                 powerDestryerRef.transform.eulerAngles = temp1;
                 // The name is the availability flag that PossitionPowers and the reset in Update
                 // test, so it must match "power_available" exactly.
@@ -2061,17 +1970,14 @@ public class roadmove : MonoBehaviour {
             else if (controllerScript.loaddinggCount == 16)
             {
                 powerFlyRef = (GameObject)Instantiate(powerFly, new Vector3(spawnPositionxR, spawnPositiony + 3 - 10, spawnPositionz + 2), rot);
-                temp = 0;
                 Vector3 temp1 = powerFlyRef.transform.eulerAngles;
-                temp1.x = temp;
+                temp1.x = 0;
                 powerFlyRef.transform.eulerAngles = temp1;
-                temp = 180;
                 temp1 = powerFlyRef.transform.eulerAngles;
-                temp1.y = temp;
+                temp1.y = 180;
                 powerFlyRef.transform.eulerAngles = temp1;
-                temp = 270;
                 temp1 = powerFlyRef.transform.eulerAngles;
-                temp1.z = temp;
+                temp1.z = 270;
                 powerFlyRef.transform.eulerAngles = temp1;
                 powerFlyRef.name = "power_available";
                 powerFlyRef.SetActive(false);
@@ -2081,17 +1987,14 @@ public class roadmove : MonoBehaviour {
             else if (controllerScript.loaddinggCount == 17)
             {
                 powerInvisibleRef = (GameObject)Instantiate(powerInvisible, new Vector3(spawnPositionxR, spawnPositiony + 3 - 10, spawnPositionz + 4), rot);
-                temp = 0;
                 Vector3 temp1 = powerInvisibleRef.transform.eulerAngles;
-                temp1.x = temp;
+                temp1.x = 0;
                 powerInvisibleRef.transform.eulerAngles = temp1;
-                temp = 180;
                 temp1 = powerInvisibleRef.transform.eulerAngles;
-                temp1.y = temp;
+                temp1.y = 180;
                 powerInvisibleRef.transform.eulerAngles = temp1;
-                temp = 270;
                 temp1 = powerInvisibleRef.transform.eulerAngles;
-                temp1.z = temp;
+                temp1.z = 270;
                 powerInvisibleRef.transform.eulerAngles = temp1;
                 powerInvisibleRef.name = "power_available";
                 powerInvisibleRef.SetActive(false);
@@ -2101,17 +2004,14 @@ public class roadmove : MonoBehaviour {
             else if (controllerScript.loaddinggCount == 18)
             {
                 powerNOSRef = (GameObject)Instantiate(powerNOS, new Vector3(spawnPositionxR, spawnPositiony + 3 - 10, spawnPositionz + 6), rot);
-                temp = 0;
                 Vector3 temp1 = powerNOSRef.transform.eulerAngles;
-                temp1.x = temp;
+                temp1.x = 0;
                 powerNOSRef.transform.eulerAngles = temp1;
-                temp = 180;
                 temp1 = powerNOSRef.transform.eulerAngles;
-                temp1.y = temp;
+                temp1.y = 180;
                 powerNOSRef.transform.eulerAngles = temp1;
-                temp = 270;
                 temp1 = powerNOSRef.transform.eulerAngles;
-                temp1.z = temp;
+                temp1.z = 270;
                 powerNOSRef.transform.eulerAngles = temp1;
                 powerNOSRef.name = "power_available";
                 powerNOSRef.SetActive(false);
@@ -2121,17 +2021,14 @@ public class roadmove : MonoBehaviour {
             else if (controllerScript.loaddinggCount == 19)
             {
                 powerShieldRef = (GameObject)Instantiate(powerShield, new Vector3(spawnPositionxR, spawnPositiony + 3 - 10, spawnPositionz + 8), rot);
-                temp = 0;
                 Vector3 temp1 = powerShieldRef.transform.eulerAngles;
-                temp1.x = temp;
+                temp1.x = 0;
                 powerShieldRef.transform.eulerAngles = temp1;
-                temp = 180;
                 temp1 = powerShieldRef.transform.eulerAngles;
-                temp1.y = temp;
+                temp1.y = 180;
                 powerShieldRef.transform.eulerAngles = temp1;
-                temp = 270;
                 temp1 = powerShieldRef.transform.eulerAngles;
-                temp1.z = temp;
+                temp1.z = 270;
                 powerShieldRef.transform.eulerAngles = temp1;
                 powerShieldRef.name = "power_available";
                 powerShieldRef.SetActive(false);
