@@ -14,7 +14,7 @@ public class restart_Script : MonoBehaviour
         NGUITools.PlaySound(sound);
         mat.mainTexture = textur;
         // Tiles the texture 100 by 10 across the material.
-        mat.mainTextureScale = new Vector2((float)100, (float)10);
-        directionalLight.transform.eulerAngles = new Vector3(26.48f, (float)354, 2.12f);
+        mat.mainTextureScale = new Vector2(100, 10);
+        directionalLight.transform.eulerAngles = new Vector3(26.48f, 354, 2.12f);
     }
 }

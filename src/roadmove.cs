@@ -754,15 +754,15 @@ public class roadmove : MonoBehaviour {
         distance = 0;
         if (!turnInProgress)
         {
-            object temp = null;
+            float turnLimit;
             // The integer Range(0, 2) yields 0 or 1, an even pick of turn direction. A new turn
             // starts only when no turn is in progress.
             int turnTypes = UnityEngine.Random.Range(0, 2);
             if (turnTypes == 1)
-                temp = UnityEngine.Random.Range(-1.2f, -1.8f);
+                turnLimit = UnityEngine.Random.Range(-1.2f, -1.8f);
             else
-                temp = UnityEngine.Random.Range(1.2f, 1.8f);
-            MakeATurn(0.0006f, (float)temp);
+                turnLimit = UnityEngine.Random.Range(1.2f, 1.8f);
+            MakeATurn(0.0006f, turnLimit);
         }
 
     }
