@@ -480,13 +480,13 @@ public class roadmove : MonoBehaviour {
             // long.
             if (RoadPatch1.transform.position.z < maxPos)							// Recreating Patches
             {
-                Vector3 zzz = RoadPatch1.transform.position;
-                zzz.z = RoadPatch7.transform.position.z + e2eDist;
-                RoadPatch1.transform.position = zzz;
+                Vector3 temp1 = RoadPatch1.transform.position;
+                temp1.z = RoadPatch7.transform.position.z + e2eDist;
+                RoadPatch1.transform.position = temp1;
 
-                zzz = BackPatch1.transform.position;
-                zzz.z = BackPatch7.transform.position.z + e2eDist;
-                BackPatch1.transform.position = zzz;
+                temp1 = BackPatch1.transform.position;
+                temp1.z = BackPatch7.transform.position.z + e2eDist;
+                BackPatch1.transform.position = temp1;
 
                 // A pending finish line goes on the patch just recycled, which is now the farthest
                 // ahead. pathToReplace records which patch it is, so removeFinishTexture can
@@ -772,10 +772,10 @@ public class roadmove : MonoBehaviour {
     /// </summary>
     public virtual void addNewCar()
     {
-        int cuno = UnityEngine.Random.Range(1, 101);
-        if (cuno < (LevelDetails.singleCarProbablity + 1))
+        int roll = UnityEngine.Random.Range(1, 101);
+        if (roll < (LevelDetails.singleCarProbablity + 1))
             addSingleCar();
-        else if (cuno < (LevelDetails.singleCarProbablity + LevelDetails.doubleeCarProbablity + 1))
+        else if (roll < (LevelDetails.singleCarProbablity + LevelDetails.doubleeCarProbablity + 1))
             addDoubleCars();
         else
             addTrippleCars();
@@ -793,11 +793,9 @@ public class roadmove : MonoBehaviour {
         if (currentLevel == 3 && TotalCarsCount > 11)
             return;
 
-        float coinPossitionX0;
-        coinPossitionX0 = 0.0f;
+        float coinPossitionX0 = 0.0f;
 
-        float coinPossitionX1;
-        coinPossitionX1 = 0.0f;
+        float coinPossitionX1 = 0.0f;
 
         // Integer Range(1, 4) gives lanes 1-3. The car takes one lane and coins fill the other
         // two.
@@ -1316,19 +1314,18 @@ public class roadmove : MonoBehaviour {
         }
         if (availedCount > 3)
         {
-            int totalThisnTime = 0;
-            totalThisnTime = UnityEngine.Random.Range(4, 8);
-            if (availedCount < totalThisnTime)
-                totalThisnTime = availedCount;
-            float thisPositions = 0;
+            int coinsInRow = UnityEngine.Random.Range(4, 8);
+            if (availedCount < coinsInRow)
+                coinsInRow = availedCount;
+            float rowStartZ = 0;
             if (LevelDetails.createCarsAfterCoveringPathches == 1)
-                thisPositions = spawnPositionz + UnityEngine.Random.Range(1, 90);
+                rowStartZ = spawnPositionz + UnityEngine.Random.Range(1, 90);
             else
-                thisPositions = spawnPositionz + UnityEngine.Random.Range(1, 180);
+                rowStartZ = spawnPositionz + UnityEngine.Random.Range(1, 180);
             // The row is spaced 12 apart and centred on the random z. Example: 6 coins starting at
             // z - 36 land at -36, -24, -12, 0, +12 and +24.
-            thisPositions -= 12 * (totalThisnTime / 2f);
-            for (var j = 0; j < totalThisnTime; j++)
+            rowStartZ -= 12 * (coinsInRow / 2f);
+            for (var j = 0; j < coinsInRow; j++)
             {
                 for (var i = 0; i < 14; i++)
                 {
@@ -1344,7 +1341,7 @@ public class roadmove : MonoBehaviour {
                         tempPos.y = spawnPositiony + 2;
                         CoinsArray[i].transform.position = tempPos;
                         tempPos = CoinsArray[i].transform.position;
-                        tempPos.z = thisPositions + 12 * j;
+                        tempPos.z = rowStartZ + 12 * j;
                         CoinsArray[i].transform.position = tempPos;
                         // The quaternion components are zeroed as given, so the coin rotation
                         // always starts from the same value.
@@ -1371,71 +1368,71 @@ public class roadmove : MonoBehaviour {
     {
         rot = Quaternion.identity;
         powerDestryerRef = (GameObject)Instantiate(powerDestryer, new Vector3(spawnPositionxR, spawnPositiony + 3 - 10, spawnPositionz + 0), rot);
-        Vector3 tempee = powerDestryerRef.transform.eulerAngles;
-        tempee.x = 0;
-        powerDestryerRef.transform.eulerAngles = tempee;
-        tempee = powerDestryerRef.transform.eulerAngles;
-        tempee.y = 180;
-        powerDestryerRef.transform.eulerAngles = tempee;
-        tempee = powerDestryerRef.transform.eulerAngles;
-        tempee.z = 270;
-        powerDestryerRef.transform.eulerAngles = tempee;
+        Vector3 temp1 = powerDestryerRef.transform.eulerAngles;
+        temp1.x = 0;
+        powerDestryerRef.transform.eulerAngles = temp1;
+        temp1 = powerDestryerRef.transform.eulerAngles;
+        temp1.y = 180;
+        powerDestryerRef.transform.eulerAngles = temp1;
+        temp1 = powerDestryerRef.transform.eulerAngles;
+        temp1.z = 270;
+        powerDestryerRef.transform.eulerAngles = temp1;
         powerDestryerRef.name = "power_available";
         powerDestryerRef.SetActive(false);
         controllerScript.loaddinggCount++;
         yield return null;
         powerFlyRef = (GameObject)Instantiate(powerFly, new Vector3(spawnPositionxR, spawnPositiony + 3 - 10, spawnPositionz + 2), rot);
-        tempee = powerFlyRef.transform.eulerAngles;
-        tempee.x = 0;
-        powerFlyRef.transform.eulerAngles = tempee;
-        tempee = powerFlyRef.transform.eulerAngles;
-        tempee.y = 180;
-        powerFlyRef.transform.eulerAngles = tempee;
-        tempee = powerFlyRef.transform.eulerAngles;
-        tempee.z = 270;
-        powerFlyRef.transform.eulerAngles = tempee;
+        temp1 = powerFlyRef.transform.eulerAngles;
+        temp1.x = 0;
+        powerFlyRef.transform.eulerAngles = temp1;
+        temp1 = powerFlyRef.transform.eulerAngles;
+        temp1.y = 180;
+        powerFlyRef.transform.eulerAngles = temp1;
+        temp1 = powerFlyRef.transform.eulerAngles;
+        temp1.z = 270;
+        powerFlyRef.transform.eulerAngles = temp1;
         powerFlyRef.name = "power_available";
         powerFlyRef.SetActive(false);
         controllerScript.loaddinggCount++;
         yield return null;
         powerInvisibleRef = (GameObject)Instantiate(powerInvisible, new Vector3(spawnPositionxR, spawnPositiony + 3 - 10, spawnPositionz + 4), rot);
-        tempee = powerInvisibleRef.transform.eulerAngles;
-        tempee.x = 0;
-        powerInvisibleRef.transform.eulerAngles = tempee;
-        tempee = powerInvisibleRef.transform.eulerAngles;
-        tempee.y = 180;
-        powerInvisibleRef.transform.eulerAngles = tempee;
-        tempee = powerInvisibleRef.transform.eulerAngles;
-        tempee.z = 270;
-        powerInvisibleRef.transform.eulerAngles = tempee;
+        temp1 = powerInvisibleRef.transform.eulerAngles;
+        temp1.x = 0;
+        powerInvisibleRef.transform.eulerAngles = temp1;
+        temp1 = powerInvisibleRef.transform.eulerAngles;
+        temp1.y = 180;
+        powerInvisibleRef.transform.eulerAngles = temp1;
+        temp1 = powerInvisibleRef.transform.eulerAngles;
+        temp1.z = 270;
+        powerInvisibleRef.transform.eulerAngles = temp1;
         powerInvisibleRef.name = "power_available";
         powerInvisibleRef.SetActive(false);
         controllerScript.loaddinggCount++;
         yield return null;
         powerNOSRef = (GameObject)Instantiate(powerNOS, new Vector3(spawnPositionxR, spawnPositiony + 3 - 10, spawnPositionz + 6), rot);
-        tempee = powerNOSRef.transform.eulerAngles;
-        tempee.x = 0;
-        powerNOSRef.transform.eulerAngles = tempee;
-        tempee = powerNOSRef.transform.eulerAngles;
-        tempee.y = 180;
-        powerNOSRef.transform.eulerAngles = tempee;
-        tempee = powerNOSRef.transform.eulerAngles;
-        tempee.z = 270;
-        powerNOSRef.transform.eulerAngles = tempee;
+        temp1 = powerNOSRef.transform.eulerAngles;
+        temp1.x = 0;
+        powerNOSRef.transform.eulerAngles = temp1;
+        temp1 = powerNOSRef.transform.eulerAngles;
+        temp1.y = 180;
+        powerNOSRef.transform.eulerAngles = temp1;
+        temp1 = powerNOSRef.transform.eulerAngles;
+        temp1.z = 270;
+        powerNOSRef.transform.eulerAngles = temp1;
         powerNOSRef.name = "power_available";
         powerNOSRef.SetActive(false);
         controllerScript.loaddinggCount++;
         yield return null;
         powerShieldRef = (GameObject)Instantiate(powerShield, new Vector3(spawnPositionxR, spawnPositiony + 3 - 10, spawnPositionz + 8), rot);
-        tempee = powerShieldRef.transform.eulerAngles;
-        tempee.x = 0;
-        powerShieldRef.transform.eulerAngles = tempee;
-        tempee = powerShieldRef.transform.eulerAngles;
-        tempee.y = 180;
-        powerShieldRef.transform.eulerAngles = tempee;
-        tempee = powerShieldRef.transform.eulerAngles;
-        tempee.z = 270;
-        powerShieldRef.transform.eulerAngles = tempee;
+        temp1 = powerShieldRef.transform.eulerAngles;
+        temp1.x = 0;
+        powerShieldRef.transform.eulerAngles = temp1;
+        temp1 = powerShieldRef.transform.eulerAngles;
+        temp1.y = 180;
+        powerShieldRef.transform.eulerAngles = temp1;
+        temp1 = powerShieldRef.transform.eulerAngles;
+        temp1.z = 270;
+        powerShieldRef.transform.eulerAngles = temp1;
         powerShieldRef.name = "power_available";
         powerShieldRef.SetActive(false);
         controllerScript.loaddinggCount++;
@@ -1537,30 +1534,29 @@ public class roadmove : MonoBehaviour {
     /// </summary>
     public virtual void DisplayCarOrPower(Vector3 pos)
     {
-        float temp1;
-        temp1 = 100.0f * totalPatchesCover / LevelDetails.patchesToCover;
-        temp1 = temp1 + 30;
-        int tempp = UnityEngine.Random.Range(1, 101);
-        if (tempp < temp1 && currentPowerInAction == 0)
+        float chance = 100.0f * totalPatchesCover / LevelDetails.patchesToCover;
+        chance = chance + 30;
+        int roll = UnityEngine.Random.Range(1, 101);
+        if (roll < chance && currentPowerInAction == 0)
         {
             // The kinds cycle 1 to 5 in turn. The counter advances even when PossitionPowers
             // declines, so a declined kind is skipped until its turn comes round again.
             powerCreationCounter++;
             if (powerCreationCounter > 5)
                 powerCreationCounter = 1;
-            int tempp1 = UnityEngine.Random.Range(1, 21);
+            int ahead = UnityEngine.Random.Range(1, 21);
 
             // The power-up lands in the car's lane 21..40 ahead of it.
             if (powerCreationCounter == 1)
-                PossitionPowers(pos.x, pos.z + 20 + tempp1, 1);
+                PossitionPowers(pos.x, pos.z + 20 + ahead, 1);
             else if (powerCreationCounter == 2)
-                PossitionPowers(pos.x, pos.z + 20 + tempp1, 2);
+                PossitionPowers(pos.x, pos.z + 20 + ahead, 2);
             else if (powerCreationCounter == 3)
-                PossitionPowers(pos.x, pos.z + 20 + tempp1, 3);
+                PossitionPowers(pos.x, pos.z + 20 + ahead, 3);
             else if (powerCreationCounter == 4)
-                PossitionPowers(pos.x, pos.z + 20 + tempp1, 4);
+                PossitionPowers(pos.x, pos.z + 20 + ahead, 4);
             else if (powerCreationCounter == 5)
-                PossitionPowers(pos.x, pos.z + 20 + tempp1, 5);
+                PossitionPowers(pos.x, pos.z + 20 + ahead, 5);
         }
     }
     /// <summary>
