@@ -184,8 +184,8 @@ public class roadmove : MonoBehaviour {
         CarPrefab3.name = "eCar";
         CarPrefab4.name = "eCar";
         CarPrefab5.name = "eCar";
-        // -1 is SleepTimeout.NeverSleep, which keeps the screen on during play.
-        Screen.sleepTimeout = -1;
+        // Keeps the screen on during play.
+        Screen.sleepTimeout = SleepTimeout.NeverSleep;
         fpfr.active = false;
         curveIsIncreasing = false;
         Offset = Vector2.zero;

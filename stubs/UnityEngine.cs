@@ -131,6 +131,8 @@ namespace UnityEngine
 
     public static class Screen { public static int sleepTimeout; }
 
+    public static class SleepTimeout { public const int NeverSleep = -1; }
+
     public static class Handheld { public static void Vibrate() { } }
 
     public static class Application
