@@ -2,8 +2,6 @@ using System;
 
 using UnityEngine;
 
-using Boo.Lang.Runtime;
-
 /// <summary>
 /// Counts down the round clock once per accumulated second while roadmove.start_wait is 2, draining
 /// health each tick and ending the round at zero time or zero health.
@@ -33,7 +31,7 @@ public class timeshow : MonoBehaviour
         this.cnt = 0;
         timeshow.currentPassedTime = LevelDetails.totalAvailableTime;
         this.timeLabel = GameObject.Find("LabelTime").GetComponent<UILabel>();
-        this.timeLabel.text = RuntimeServices.op_Addition(timeshow.currentPassedTime, " sec");
+        this.timeLabel.text = timeshow.currentPassedTime + " sec";
     }
 
     public virtual void Update()
@@ -42,7 +40,7 @@ public class timeshow : MonoBehaviour
         {
             this.cnt = 0;
             timeshow.currentPassedTime = LevelDetails.totalAvailableTime;
-            this.timeLabel.text = RuntimeServices.op_Addition(timeshow.currentPassedTime, " sec");
+            this.timeLabel.text = timeshow.currentPassedTime + " sec";
             // Color components are 0..1 in Unity, so 255 saturates to white; this restores the
             // label tint before stopping the pulse.
             this.gameObject.GetComponent<TweenColor>().color = new Color(255f, 255f, 255f, 255f);
@@ -71,7 +69,7 @@ public class timeshow : MonoBehaviour
                     controllerScript.stateChnageSoundChange(2, 0);
                 }
                 --timeshow.currentPassedTime;
-                this.timeLabel.text = RuntimeServices.op_Addition(timeshow.currentPassedTime, " sec");
+                this.timeLabel.text = timeshow.currentPassedTime + " sec";
                 // Below 9 seconds the warning tint and sound start once; the enabled check keeps
                 // audio from restarting every second.
                 if (!(timeshow.currentPassedTime >= 9) &&
