@@ -70,12 +70,12 @@ public class LevelDetails
         roadmove.isFinishTextureRemoved = false;
     }
 
-    static void SetLevel(int patches, int carsAfter, int single, int doublee, float speed, float nosSpeed)
+    static void SetLevel(int patches, int carsAfter, int singleChance, int doubleChance, float speed, float nosSpeed)
     {
         patchesToCover = patches;
         createCarsAfterCoveringPathches = carsAfter;
-        singleCarProbablity = single;
-        doubleeCarProbablity = doublee;
+        singleCarProbablity = singleChance;
+        doubleeCarProbablity = doubleChance;
         maxSpeed2 = speed;
         nosMaxSpeed = nosSpeed;
     }
