@@ -6,16 +6,16 @@ public class speedNeedle : MonoBehaviour
     public int tmp = 0;
     public virtual void Start()
     {
-        var q3 = transform.rotation;
-        var e = q3.eulerAngles;
-        q3.eulerAngles = e with { z = 120 };
-        transform.rotation = q3;
+        var rotation = transform.rotation;
+        var angles = rotation.eulerAngles;
+        rotation.eulerAngles = angles with { z = 120 };
+        transform.rotation = rotation;
     }
 
     public virtual void Update()
     {
-        // Int Range excludes the upper bound, so rd is 1..119, up to 11.9 degrees of shake.
-        var rd = UnityEngine.Random.Range(1, 120);
+        // Int Range excludes the upper bound, so shake is 1..119, up to 11.9 degrees.
+        var shake = UnityEngine.Random.Range(1, 120);
         tmp++;
         // Above 312 the needle is pinned; the linear formula would give -129.6 at 312, close to
         // -130.
@@ -24,37 +24,37 @@ public class speedNeedle : MonoBehaviour
             // Every 12th frame during play the pinned needle jitters between -124.1 and -135.9.
             if (tmp % 12 == 0 && roadmove.start_wait == 2)
             {
-                var e = transform.rotation;
-                var r = e.eulerAngles;
-                e.eulerAngles = r with { z = -124 - rd / 10f };
-                transform.rotation = e;
+                var rotation = transform.rotation;
+                var angles = rotation.eulerAngles;
+                rotation.eulerAngles = angles with { z = -124 - shake / 10f };
+                transform.rotation = rotation;
             }
             else
             {
-                var e = transform.rotation;
-                var r = e.eulerAngles;
-                e.eulerAngles = r with { z = -130 };
-                transform.rotation = e;
+                var rotation = transform.rotation;
+                var angles = rotation.eulerAngles;
+                rotation.eulerAngles = angles with { z = -130 };
+                transform.rotation = rotation;
             }
         }
         else
         {
             if (tmp % 12 == 0 && roadmove.start_wait == 2)
             {
-                var e = transform.rotation;
-                var r = e.eulerAngles;
-                e.eulerAngles = r with
+                var rotation = transform.rotation;
+                var angles = rotation.eulerAngles;
+                rotation.eulerAngles = angles with
                 {
-                    z = -0.8f * roadmove.currentSpeed + 120 + 6 - rd / 10f
+                    z = -0.8f * roadmove.currentSpeed + 120 + 6 - shake / 10f
                 };
-                transform.rotation = e;
+                transform.rotation = rotation;
             }
             else
             {
-                var e = transform.rotation;
-                var r = e.eulerAngles;
-                e.eulerAngles = r with { z = -0.8f * roadmove.currentSpeed + 120 };
-                transform.rotation = e;
+                var rotation = transform.rotation;
+                var angles = rotation.eulerAngles;
+                rotation.eulerAngles = angles with { z = -0.8f * roadmove.currentSpeed + 120 };
+                transform.rotation = rotation;
             }
         }
     }
